@@ -81,8 +81,8 @@ public class _PlayerCarTriggers : MonoBehaviour
             }
 
             audiosource.PlayOneShot(sparkleSound);
-            // The bottle is hidden rather than destroyed, and the coroutine reactivates it after
-            // 15 seconds; its collider is left disabled.
+            // The bottle is hidden rather than destroyed, and the coroutine reactivates it and its
+            // collider after 15 seconds.
             StartCoroutine(waitforPetrolActive(other.gameObject));
             other.gameObject.SetActive(false);
             partcles.SetActive(true);
@@ -124,6 +124,7 @@ public class _PlayerCarTriggers : MonoBehaviour
     {
         yield return new WaitForSeconds(15f);
         petrolBottle.SetActive(true);
+        petrolBottle.GetComponent<BoxCollider>().enabled = true;
     }
 
     void ShowCoinCounter()

@@ -194,11 +194,11 @@ public class _PlayerUIManager : MonoBehaviour
             wrongwayText.SetActive(true);
         }
 
-        // A trophy is given near every 1000 m mark, e.g. between 2000 and 2000.5 m; once blocks
-        // repeats until waitforAnim clears it a second later.
+        // A trophy is given near every 1000 m mark, e.g. between 2000 and 2000.5 m, but not at the
+        // start; once blocks repeats until waitforAnim clears it a second later.
         tempDistance2 = meters % 1000;
 
-        if (tempDistance2 < 0.5f && !once)
+        if (meters >= 1000 && tempDistance2 < 0.5f && !once)
         {
             once = true;
             StartCoroutine(waitforAnim());
