@@ -74,9 +74,10 @@ public class _GameUIManagers : MonoBehaviour
 	{
 		pausedDialogue.SetActive(true);
 		MoPubAds.showAd(MoPubAds._interstitialOnPause);
-        audioSource.PlayOneShot(buttonSound);
-        // Stop only halts the looping music; the one-shot pause clip that follows still plays.
+        // Stop halts the looping music and any one-shot already playing, so the button and pause
+        // clips come after it.
         audioSource.Stop();
+        audioSource.PlayOneShot(buttonSound);
         audioSource.PlayOneShot(gamePauseSound);
 		// Freezes physics and coroutines until Resume, Restart, Home or VehicleSelection sets it
 		// back to 1.

@@ -57,6 +57,7 @@ public class _PlayerCarTriggers : MonoBehaviour
             // about 2 seconds in total.
             coinScore = 0;
             coinsCounterBg.SetActive(true);
+            CancelInvoke();
             InvokeRepeating("ShowCoinCounter", 0.1f, 0.02f);
             levelBaseEarnedCoins = levelBaseEarnedCoins+100;
             levelsWinCoinsText.text = "" + (levelBaseEarnedCoins + 100);

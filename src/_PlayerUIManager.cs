@@ -89,8 +89,8 @@ public class _PlayerUIManager : MonoBehaviour
         if (!Constants.petrolFinish && !Constants.gameOver && Constants.racePressed)
         {
             // The drain is per frame, so it depends on frame rate: at 60 fps it is 1.2 units per
-            // second.
-            PetrolSlider.value = PetrolSlider.value - 0.02f;
+            // second. It is scaled by the time scale, so it stops while the game is paused.
+            PetrolSlider.value = PetrolSlider.value - 0.02f * Time.timeScale;
            
             petrolPercentage = (float)Math.Round((double)PetrolSlider.value, 2);
             petrolPercentageText.text = "" + petrolPercentage;
@@ -194,11 +194,12 @@ public class _PlayerUIManager : MonoBehaviour
             wrongwayText.SetActive(true);
         }
 
-        // A trophy is given near every 1000 m mark, e.g. between 2000 and 2000.5 m, but not at the
-        // start; once blocks repeats until waitforAnim clears it a second later.
+        // A trophy is given near every 1000 m mark, e.g. between 2000 and 2000.5 m, once for each
+        // mark passed and not at the start; once blocks repeats until waitforAnim clears it a
+        // second later.
         tempDistance2 = meters % 1000;
 
-        if (meters >= 1000 && tempDistance2 < 0.5f && !once)
+        if ((int)(meters / 1000) > levelBaseEarnedTrphies && tempDistance2 < 0.5f && !once)
         {
             once = true;
             StartCoroutine(waitforAnim());
@@ -228,7 +229,7 @@ public class _PlayerUIManager : MonoBehaviour
         }
         
 
-        if (distance>=21196 && PlayerPrefs.GetInt(Constants.Achievement3)==0)
+        if (distance>=21.196f && PlayerPrefs.GetInt(Constants.Achievement3)==0)
         {
             PlayerPrefs.SetInt(Constants.Achievement3, 1);
             GooglePlugin.Instance.unlockAchievement3();

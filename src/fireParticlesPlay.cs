@@ -38,7 +38,9 @@ public class fireParticlesPlay : MonoBehaviour
 		fireParticles.SetActive(true);
         fireParticles1.SetActive(true);
         p.Play();
-        // The flames are switched off after 3 seconds even if ButtonUp never comes.
+        // The flames are switched off 3 seconds after the latest press even if ButtonUp never
+        // comes.
+        StopAllCoroutines();
         StartCoroutine(waitforFireOff());
 	}
 	

@@ -194,6 +194,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public void StartCoroutine(IEnumerator routine) { Engine.Step(this, routine); }
+        public void StopAllCoroutines() { Engine.StopRoutines(this); }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
@@ -367,6 +368,8 @@ namespace UnityEngine
         }
 
         static List<Behaviour> Behaviours() { return objects.SelectMany(o => o.GetComponents<Behaviour>()).ToList(); }
+
+        internal static void StopRoutines(MonoBehaviour owner) { routines.RemoveAll(r => r.owner == owner); }
 
         /// <summary>Runs a coroutine to its next yield: null waits a frame, WaitForSeconds waits scaled time.</summary>
         internal static void Step(MonoBehaviour owner, IEnumerator it)

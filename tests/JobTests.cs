@@ -234,7 +234,9 @@ public class JobTests
         Assert.Equal(50, ValueOf("PetrolSlider"));
         Play("fireParticlesPlay.ButtonPress", "wait 1");
         Assert.InRange(ValueOf("PetrolSlider"), 48, 49);
-        Play("wait 41");
+        Play("key Escape", "wait 5");
+        Assert.InRange(ValueOf("PetrolSlider"), 48, 49);
+        Play("_GameUIController.Resume", "wait 41");
         Assert.Equal(0, ValueOf("PetrolSlider"));
         Assert.False(Shown("gameOverDialogue"));
         Play("wait 6.5");
@@ -326,6 +328,8 @@ public class JobTests
         Assert.Equal("1", TextOf("levelsWinTrophyText"));
         Assert.Equal(1, Pref(Constants.totalWinTroffy));
         Assert.False(Shown("wrongwayText"));
+        Play("drive -9.8", "wait 3");
+        Assert.Equal("1", TextOf("levelsWinTrophyText"));
 
         Play("drive -30");
         Assert.True(Shown("wrongwayText"));
@@ -348,6 +352,8 @@ public class JobTests
         Assert.True(Shown("achievementDistanceText"));
         Assert.Equal(new[] { 1, 1, 0, 0 }, new[] { Constants.Achievement5, Constants.Achievement8, Constants.Achievement4, Constants.Achievement10 }.Select(Pref));
         Assert.InRange(ValueOf("achSlider"), 2990, 3000);
+        Play("drive 19200 1000");
+        Assert.Equal(1, Pref(Constants.Achievement3));
     }
 
     [Fact]
