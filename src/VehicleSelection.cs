@@ -31,7 +31,7 @@ public class VehicleSelection : MonoBehaviour
 	public Text coinsTextUnlock;
 	public Text troffyText;
 	int requiredTroffy;
-	int requiedCoins;
+	int requiredCoins;
 
 
 
@@ -66,8 +66,8 @@ public class VehicleSelection : MonoBehaviour
 	void Update () {
 		coinsText.text= string.Empty+PlayerPrefs.GetInt(Constants.totalCoins)+" $";
 	
-		buyButtonCoinsText.text = string.Empty+requiedCoins;
-		coinsTextUnlock.text = string.Empty+requiedCoins+" $";
+		buyButtonCoinsText.text = string.Empty+requiredCoins;
+		coinsTextUnlock.text = string.Empty+requiredCoins+" $";
 
 		buyButtonTroffyText.text = string.Empty+requiredTroffy;
 		troffyText.text = string.Empty+PlayerPrefs.GetInt (Constants.totalWinTroffy);
@@ -79,21 +79,21 @@ public class VehicleSelection : MonoBehaviour
 						// or 5000 coins.
 						if (i == 1) {
 								requiredTroffy = 13;
-								requiedCoins = 2500;
+								requiredCoins = 2500;
 						}
 
 						if (i == 2) {
 								requiredTroffy = 19;
-								requiedCoins = 3500;
+								requiredCoins = 3500;
 						}
 
 						if (i == 3) {
 								requiredTroffy = 25;
-								requiedCoins = 5000;
+								requiredCoins = 5000;
 						}
 						if (i == 4) {
 								requiredTroffy = 40;
-								requiedCoins = 8000;
+								requiredCoins = 8000;
 						}
 
 				} else {
@@ -174,7 +174,7 @@ public class VehicleSelection : MonoBehaviour
 		audioSource.PlayOneShot(buttonSound);
 		// Only coins are checked here. With fewer coins than the price, the low-funds dialog opens
 		// instead.
-		if(requiedCoins<=PlayerPrefs.GetInt(Constants.totalCoins)){
+		if(requiredCoins<=PlayerPrefs.GetInt(Constants.totalCoins)){
 			UnlockDialogue.SetActive (true);
 			anim=UnlockDialogue.transform.GetChild(0).GetComponent<Animation>();
 			
@@ -289,7 +289,7 @@ public class VehicleSelection : MonoBehaviour
 
 	public void BuyCarCoins(){
 		audioSource.PlayOneShot(buttonSound);
-		if(requiedCoins<=PlayerPrefs.GetInt(Constants.totalCoins)){
+		if(requiredCoins<=PlayerPrefs.GetInt(Constants.totalCoins)){
 			if(car==Constants.car1){
 				
 				PlayerPrefs.SetInt(Constants.car1,1);
@@ -310,7 +310,7 @@ public class VehicleSelection : MonoBehaviour
 			Debug.Log("you can buy it");
 			UnlockDialogue.SetActive (false);
 			camera.GetComponent<Animation> ().enabled = true;
-			PlayerPrefs.SetInt(Constants.totalCoins,PlayerPrefs.GetInt(Constants.totalCoins)-requiedCoins);
+			PlayerPrefs.SetInt(Constants.totalCoins,PlayerPrefs.GetInt(Constants.totalCoins)-requiredCoins);
 			
 		}else{
 			Debug.Log("you can't buy it");

@@ -21,15 +21,15 @@ public class _PlayerCarTriggers : MonoBehaviour
     public GameObject coinsCounterBg;
     public Text coinsCounterText;
 
-    GameObject partcles;
+    GameObject particles;
 	
 	void Start()
 	{
 		healthAnimImage.SetActive(false);
         Constants.totalFuelBottles = 0;
         // The camera's first child is taken to be the pickup particle effect.
-        partcles =carCam.transform.GetChild(0).transform.gameObject;
-        partcles.SetActive(false);
+        particles =carCam.transform.GetChild(0).transform.gameObject;
+        particles.SetActive(false);
     }
 
     void Update()
@@ -86,7 +86,7 @@ public class _PlayerCarTriggers : MonoBehaviour
             // collider after 15 seconds.
             StartCoroutine(waitforPetrolActive(other.gameObject));
             other.gameObject.SetActive(false);
-            partcles.SetActive(true);
+            particles.SetActive(true);
             StartCoroutine(waitforParticlesOff());
             
         }
@@ -111,7 +111,7 @@ public class _PlayerCarTriggers : MonoBehaviour
     IEnumerator waitforParticlesOff()
     {
         yield return new WaitForSeconds(3f);
-        partcles.SetActive(false);
+        particles.SetActive(false);
     }
     IEnumerator waitforEnable()
 	{

@@ -9,7 +9,7 @@ public class _PlayerUIManager : MonoBehaviour
 {
     public Slider achSlider;
 
-    private int levelBaseEarnedTrphies;
+    private int levelBaseEarnedTrophies;
     public Text levelDistanceText;
     public Text levelsWinTrophyText;
 
@@ -39,7 +39,7 @@ public class _PlayerUIManager : MonoBehaviour
     private float distance;
     private float startTime;
 
-    private float tempDistance, tempDistance2;
+    private float farthestDistance, tempDistance2;
 
 
     private bool once;
@@ -85,7 +85,7 @@ public class _PlayerUIManager : MonoBehaviour
     int test;
     void Update()
     {
-        levelsWinTrophyText.text = "" + levelBaseEarnedTrphies;
+        levelsWinTrophyText.text = "" + levelBaseEarnedTrophies;
         if (!Constants.petrolFinish && !Constants.gameOver && Constants.racePressed)
         {
             // The drain is per frame, so it depends on frame rate: at 60 fps it is 1.2 units per
@@ -179,14 +179,14 @@ public class _PlayerUIManager : MonoBehaviour
         
         // The largest distance seen so far is kept; a drop means the car is driving back toward
         // the start.
-        if (distance>=tempDistance)
+        if (distance>=farthestDistance)
         {
-            tempDistance = distance;
+            farthestDistance = distance;
             wrongwayText.SetActive(false);
             onceWall = false;
 
         }
-        else if(distance-0.1f<tempDistance && !onceWall)
+        else if(distance-0.1f<farthestDistance && !onceWall)
         {
             onceWall = true;
             // On the first drop, the BackWall is moved 10 units behind the car on z.
@@ -199,7 +199,7 @@ public class _PlayerUIManager : MonoBehaviour
         // second later.
         tempDistance2 = meters % 1000;
 
-        if ((int)(meters / 1000) > levelBaseEarnedTrphies && tempDistance2 < 0.5f && !once)
+        if ((int)(meters / 1000) > levelBaseEarnedTrophies && tempDistance2 < 0.5f && !once)
         {
             once = true;
             StartCoroutine(waitforAnim());
@@ -208,8 +208,8 @@ public class _PlayerUIManager : MonoBehaviour
             troffyParticles.SetActive(true);
             PlayerPrefs.SetInt(Constants.totalWinTroffy, PlayerPrefs.GetInt(Constants.totalWinTroffy)+1);
             audiosource.PlayOneShot(trophySound);
-            levelBaseEarnedTrphies++;
-            levelsWinTrophyText.text = "" + levelBaseEarnedTrphies;
+            levelBaseEarnedTrophies++;
+            levelsWinTrophyText.text = "" + levelBaseEarnedTrophies;
 
         }
         // Converts back to metres after rounding, e.g. 1.534 km becomes 1534 m for the score.
