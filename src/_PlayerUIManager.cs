@@ -39,7 +39,7 @@ public class _PlayerUIManager : MonoBehaviour
     private float distance;
     private float startTime;
 
-    private float farthestDistance, tempDistance2;
+    private float farthestDistance;
 
 
     private bool once;
@@ -82,7 +82,6 @@ public class _PlayerUIManager : MonoBehaviour
         healthSprite.value = Constants.playerHealth;
     }
 
-    int test;
     void Update()
     {
         levelsWinTrophyText.text = "" + levelBaseEarnedTrophies;
@@ -92,25 +91,22 @@ public class _PlayerUIManager : MonoBehaviour
             // second. It is scaled by the time scale, so it stops while the game is paused.
             PetrolSlider.value = PetrolSlider.value - 0.02f * Time.timeScale;
            
-            petrolPercentage = (float)Math.Round((double)PetrolSlider.value, 2);
+            petrolPercentage = (float)Math.Round(PetrolSlider.value, 2);
             petrolPercentageText.text = "" + petrolPercentage;
         }
         if (Constants.selectedEnv==1)
         {
-            test = (int)PlayerPrefs.GetFloat(Constants.env1bestScore);
-            bestDistanceText.text = "" + test;
+            bestDistanceText.text = "" + (int)PlayerPrefs.GetFloat(Constants.env1bestScore);
            
         }
         if(Constants.selectedEnv==2)
         {
-            test = (int)PlayerPrefs.GetFloat(Constants.env2bestScore);
-            bestDistanceText.text = "" + test;
+            bestDistanceText.text = "" + (int)PlayerPrefs.GetFloat(Constants.env2bestScore);
            
         }
         if(Constants.selectedEnv==3)
         {
-            test = (int)PlayerPrefs.GetFloat(Constants.env3bestScore);
-            bestDistanceText.text = "" + test;
+            bestDistanceText.text = "" + (int)PlayerPrefs.GetFloat(Constants.env3bestScore);
           
         }
 
@@ -167,8 +163,6 @@ public class _PlayerUIManager : MonoBehaviour
         meters = Vector3.Distance(carController.transform.position, startPoint.position);
         distance = meters / 1000f;
 
-		distanceInMeter=(int)meters;
-		
         distanceInMeter = (int)meters;
         
 
@@ -197,9 +191,7 @@ public class _PlayerUIManager : MonoBehaviour
         // A trophy is given near every 1000 m mark, e.g. between 2000 and 2000.5 m, once for each
         // mark passed and not at the start; once blocks repeats until waitforAnim clears it a
         // second later.
-        tempDistance2 = meters % 1000;
-
-        if ((int)(meters / 1000) > levelBaseEarnedTrophies && tempDistance2 < 0.5f && !once)
+        if ((int)(meters / 1000) > levelBaseEarnedTrophies && meters % 1000 < 0.5f && !once)
         {
             once = true;
             StartCoroutine(waitforAnim());
