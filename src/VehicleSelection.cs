@@ -44,7 +44,7 @@ public class VehicleSelection : MonoBehaviour
 	/// i and car must stay in step: every left or right press rebuilds car as "car" + i.
 	/// </summary>
 	int i=0;
-	string car="car0";
+	string car=Constants.car0;
 
 
 
